@@ -69,6 +69,12 @@ public class Controller : MonoBehaviour
 		}
 	}
 	
+	// Reads the flick each frame.
+	void Update () 
+	{
+		Flick();
+	}
+	
 	/// <summary>
 	/// Runs after each correct swipe: plays the next note, scores, shifts the queue, waits 0.15s
 	/// for the tweens, then appends a new arrow at the top.
