@@ -40,9 +40,14 @@ namespace UnityEngine {
 			Console.WriteLine(line);
 		}
 
+		/// <summary>A script's method found by name, as Unity finds them, private ones included.</summary>
+		internal static MethodInfo Method(Component c, string method) {
+			return c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		}
+
 		/// <summary>Calls the named method if the component has one; an exception is printed, as Unity logs it.</summary>
 		internal static bool Send(Component c, string method, object value = null) {
-			MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo m = Method(c, method);
 			if (m == null) {
 				return false;
 			}
@@ -213,8 +218,7 @@ namespace UnityEngine {
 		}
 
 		public void StartCoroutine(string methodName) {
-			MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			Begin(new Routine { steps = (IEnumerator)m.Invoke(this, null), name = methodName });
+			Begin(new Routine { steps = (IEnumerator)Host.Method(this, methodName).Invoke(this, null), name = methodName });
 		}
 
 		public void StopCoroutine(string methodName) {
