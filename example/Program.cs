@@ -35,18 +35,18 @@ public static class Program {
 		foreach (string name in labels) {
 			new GameObject(name).AddComponent<UILabel>();
 		}
-		GameObject game = new GameObject("Game");
-		Controller controller = game.AddComponent<Controller>();
-		game.AddComponent<GUIManager>();
-		for (int i = 1; i <= 3; i++) {
-			controller.audioTwinkle.Add(new GameObject("Twinkle" + i).AddComponent<AudioSource>());
-			controller.audioSAREGAMAPA.Add(new GameObject("Saregamapa" + i).AddComponent<AudioSource>());
-		}
 		foreach (string name in arrows) {
 			GameObject prefab = new GameObject(name) { tag = name.Replace("SA", string.Empty) };
 			prefab.AddComponent<UI2DSprite>();
 			prefab.AddComponent<BoxCollider>();
 			Resources.Add("Arrows/" + name, prefab);
+		}
+		GameObject game = new GameObject("Game");
+		game.AddComponent<GUIManager>();
+		Controller controller = game.AddComponent<Controller>();
+		for (int i = 1; i <= 3; i++) {
+			controller.audioTwinkle.Add(new GameObject("Twinkle" + i).AddComponent<AudioSource>());
+			controller.audioSAREGAMAPA.Add(new GameObject("Saregamapa" + i).AddComponent<AudioSource>());
 		}
 	}
 

@@ -38,19 +38,13 @@ public class Controller : MonoBehaviour
 	string tagName=string.Empty;
 	
 	/// <summary>
-	/// Instance is set in Awake so GUIManager can call InitializeArrow from its own Start without
-	/// depending on Start order.
+	/// Instance, the arrow pack and the arrow prefabs are set in Awake so GUIManager can call
+	/// InitializeArrow from its own Start without depending on Start order.
 	/// </summary>
 	void Awake () 
 	{
 		Instance=this;	
 		arrowsPack=GameObject.Find("ArrowPack");
-	}
-	// Use this for initialization
-	void Start () 
-	{
-		
-		objFlick=new FlickControl(false);
 		arrows.Add(Resources.Load("Arrows/BlackSADown") as GameObject);
 		arrows.Add(Resources.Load("Arrows/BlackSALeft") as GameObject);
 		arrows.Add(Resources.Load("Arrows/BlackSARight") as GameObject);
@@ -59,6 +53,12 @@ public class Controller : MonoBehaviour
 		arrows.Add(Resources.Load("Arrows/WhiteSALeft") as GameObject);
 		arrows.Add(Resources.Load("Arrows/WhiteSARight") as GameObject);
 		arrows.Add(Resources.Load("Arrows/WhiteSAUp") as GameObject);
+	}
+	// Use this for initialization
+	void Start () 
+	{
+		
+		objFlick=new FlickControl(false);
 		error=GameObject.Find("Error").GetComponent<AudioSource>();
 		// Flips IsTwinkle on every scene load, so the note set alternates between runs; 0 selects
 		// audioTwinkle and 1 selects audioSAREGAMAPA.
@@ -282,10 +282,14 @@ public class Controller : MonoBehaviour
 	
 	/// <summary>
 	/// Called after the quit popup is dismissed; it restores full alpha and the colour taken from
-	/// the arrow at index 2 before restarting the fade.
+	/// the arrow at index 2 before restarting the fade. Before the first fade has begun on that
+	/// arrow there is nothing to restore, and CreatArrow starts the fade.
 	/// </summary>
 	public void ResetArrow(){
 		StopCoroutine("ChangeGray");
+		if(arrowsInGame[1].GetComponent<TweenAlpha>()==null){
+			return;
+		}
 		arrowsInGame[1].GetComponent<TweenAlpha>().value=1;
 		arrowsInGame[1].GetComponent<TweenColor>().value=arrowsInGame[2].GetComponent<UI2DSprite>().color;
 		StartCoroutine("ChangeGray");

@@ -340,7 +340,7 @@ public class GUIManager : MonoBehaviour {
 			}
 			if(PlayerPrefs.GetFloat("BestTimeTrack") ==0 && time<=0){
 				PlayerPrefs.SetFloat("BestTimeTrack",swipe);
-				lblBestScore.text=string.Empty+PlayerPrefs.GetFloat("BestTimeTrack").ToString("00.00")+"s";
+				lblBestScore.text=string.Empty+PlayerPrefs.GetFloat("BestTimeTrack");
 			}
 			
 		}

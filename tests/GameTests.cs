@@ -209,6 +209,9 @@ public class GameTests : IDisposable {
 	[Fact]
 	public void EscapeDuringPlayFreezesTheGameUntilNoAndYesGoesHome() {
 		Program.Do("BtnArcadeMode");
+		Program.Do("escape");
+		Program.Do("BtnNoCurrent");
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 		Swipe();
 		Program.Do("escape");
 		Screens("GamePlayScreen PopUpQuitCurrent");
@@ -247,6 +250,7 @@ public class GameTests : IDisposable {
 		Assert.Contains("AdMobAndroid.displayInterstital()", Host.Log);
 		Program.Do("BtnPlayAgain");
 		Screens("GamePlayScreen");
+		Assert.Equal(3, Arrows().Length);
 		Lose();
 		Assert.Equal("0", Text("lblScore"));
 		Assert.Equal("1", Text("lblBestScore"));
