@@ -35,8 +35,7 @@ public class GUIManager : MonoBehaviour {
 	string gameState="MainMenu";
 	void Awake(){
 		Instance=this;
-		// -1 is Unity's value for never letting the screen sleep during play.
-		Screen.sleepTimeout=-1;
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 		
 		AdMobAndroid.requestInterstital("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
 		AdMobAndroid.createBanner("YOUR_ADMOB_BANNER_UNIT_ID",AdMobAndroidAd.smartBanner ,AdMobAdPlacement.BottomCenter );

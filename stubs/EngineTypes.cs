@@ -110,6 +110,10 @@ namespace UnityEngine {
 		public static int sleepTimeout;
 	}
 
+	public static class SleepTimeout {
+		public const int NeverSleep = -1;
+	}
+
 	public static class Handheld {
 		public static void Vibrate() {
 			Host.Print("Handheld.Vibrate");
